@@ -82,3 +82,18 @@ namespace NinjaTrader.NinjaScript.Indicators
 		#endregion
 	}
 }
+
+#region NinjaScript generated code. Neither change nor remove.
+
+namespace NinjaTrader.NinjaScript.Indicators
+{
+	public partial class Indicator
+	{
+		public SMA SMA(ISeries<double> input, int period)
+		{
+			return Host(new SMA(), input, sma => sma.Period = period);
+		}
+	}
+}
+
+#endregion
