@@ -53,8 +53,9 @@ namespace NinjaTrader.NinjaScript
 			chart.Apply(new TelriVex());
 			foreach (string line in File.ReadLines(args[0]))
 			{
-				double[] f = line.Split(';').Skip(1).Select(s => double.Parse(s, CultureInfo.InvariantCulture)).ToArray();
-				chart.Play(new Trade(DateTime.ParseExact(line.Split(';')[0], "yyyyMMdd HHmmss fffffff", CultureInfo.InvariantCulture), f[0], f[1], f[2], (long)f[3]));
+				string[] fields = line.Split(';');
+				double[] f = fields.Skip(1).Select(s => double.Parse(s, CultureInfo.InvariantCulture)).ToArray();
+				chart.Play(new Trade(DateTime.ParseExact(fields[0], "yyyyMMdd HHmmss fffffff", CultureInfo.InvariantCulture), f[0], f[1], f[2], (long)f[3]));
 			}
 			for (int bar = 0; bar < chart.Bars.Count; bar++)
 			{

@@ -9,7 +9,7 @@ public class TelriVexTests
 	static readonly DateTime Open = new(2026, 1, 5, 9, 30, 0);
 
 	// Trade k at start + 5k seconds, each its own tick and 5-second bar: a buy at the ask, a sell at the bid, or between.
-	static Chart Play(TelriVex telriVex, DateTime start, int count, Func<int, DateTime, long> signedVolume)
+	static void Play(TelriVex telriVex, DateTime start, int count, Func<int, DateTime, long> signedVolume)
 	{
 		var chart = new Chart();
 		chart.Attach(telriVex);
@@ -19,7 +19,6 @@ public class TelriVexTests
 			long volume = signedVolume(k, time);
 			chart.Play(new Trade(time, 100.5 + Math.Sign(volume) / 2.0, 100, 101, Math.Max(1, Math.Abs(volume))));
 		}
-		return chart;
 	}
 
 	// Sells, buys and trades between bid and ask in turn; trade k lies in minute bar (k + 11) / 12.
