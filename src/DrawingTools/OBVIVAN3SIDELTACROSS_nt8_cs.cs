@@ -35,7 +35,7 @@ namespace NinjaTrader.NinjaScript.Indicators.OBVIVAN
 {
 	public class TelriVex : Indicator
 	{
-		private		System.Windows.Media.Brush	myBrush					=	Brushes.LimeGreen;	
+		private		System.Windows.Media.Brush	upBrush					=	Brushes.LimeGreen;	
 		private		System.Windows.Media.Brush	downBrush				=	Brushes.Maroon;		
 		private		System.Windows.Media.Brush	eMidLineColorUP			= 	Brushes.LavenderBlush;
 		private		System.Windows.Media.Brush	eMidLineColorDown			= 	Brushes.Blue;
@@ -96,10 +96,10 @@ namespace NinjaTrader.NinjaScript.Indicators.OBVIVAN
 				// Brushes are cloned before setting opacity so the shared brush objects stay
 				// unchanged; Freeze lets them be used across threads. With opacity 40 the result
 				// is 0.4.
-				System.Windows.Media.Brush	tempColor	=	myBrush.Clone();
+				System.Windows.Media.Brush	tempColor	=	upBrush.Clone();
 				tempColor.Opacity			=	dBackgroundOpacity/100;
 				tempColor.Freeze();
-				myBrush						=	tempColor;
+				upBrush						=	tempColor;
 				System.Windows.Media.Brush	tempColor2	=	downBrush.Clone();
 				tempColor2.Opacity			=	dBackgroundOpacity/100;
 				tempColor2.Freeze();
@@ -156,7 +156,7 @@ namespace NinjaTrader.NinjaScript.Indicators.OBVIVAN
 	
 				if(bDisplayMidLine)
 				{
-					BackBrush = cumulativeDelta.DeltaClose[0] < MAL[0] ? downBrush : myBrush;
+					BackBrush = cumulativeDelta.DeltaClose[0] < MAL[0] ? downBrush : upBrush;
 				}
 				
 				if ( cumulativeDelta.DeltaHigh[0] > dCurrentDeltaHigh)
