@@ -40,8 +40,8 @@ namespace NinjaTrader.NinjaScript.Indicators.OBVIVAN
 		private		System.Windows.Media.Brush	eMidLineColorUP			= 	Brushes.LavenderBlush;
 		private		System.Windows.Media.Brush	eMidLineColorDown			= 	Brushes.Blue;
 		private		int							nMidLineWidth			=	1;
-		private		bool						bDisplayMidLine			=	true;
-		private		PlotStyle					ePreviousDayPlotStyle	=	PlotStyle.Line;
+		private		bool						bDisplayBackground		=	true;
+		private		PlotStyle					eMidLinePlotStyle		=	PlotStyle.Line;
 		private		int							nDeltaSensitivity		=	50;
 		private		double						dBackgroundOpacity		=	40;
 				
@@ -82,7 +82,7 @@ namespace NinjaTrader.NinjaScript.Indicators.OBVIVAN
 				// evaluated on its first tick.
 				AddDataSeries(Data.BarsPeriodType.Second, 5);
 				
-				AddPlot(new Stroke(eMidLineColorUP, eMidLineLineStyle, nMidLineWidth), ePreviousDayPlotStyle, "MAL");
+				AddPlot(new Stroke(eMidLineColorUP, eMidLineLineStyle, nMidLineWidth), eMidLinePlotStyle, "MAL");
 				AddLine(new Stroke(System.Windows.Media.Brushes.WhiteSmoke,DashStyleHelper.Solid,2), 0, "ZeroLine");
 				Name = "";
 			}
@@ -154,7 +154,7 @@ namespace NinjaTrader.NinjaScript.Indicators.OBVIVAN
 					}
 				}
 	
-				if(bDisplayMidLine)
+				if(bDisplayBackground)
 				{
 					BackBrush = cumulativeDelta.DeltaClose[0] < MAL[0] ? downBrush : upBrush;
 				}
@@ -237,15 +237,15 @@ namespace NinjaTrader.NinjaScript.Indicators.OBVIVAN
 		[Display(ResourceType = typeof(Custom.Resource), Name = "Display Background", GroupName = "Delta", Order = 0)]
 		public bool DisplayMidLine
 		{
-			get { return bDisplayMidLine; }
-			set { bDisplayMidLine = value; }
+			get { return bDisplayBackground; }
+			set { bDisplayBackground = value; }
 		}
 		
 		[Display(ResourceType = typeof(Custom.Resource), Name = "Plot Style", GroupName = "Delta Line", Order = 4)]
 		public PlotStyle PreviousDayPlotStyle
 		{
-			get { return ePreviousDayPlotStyle; }
-			set { ePreviousDayPlotStyle = value; }
+			get { return eMidLinePlotStyle; }
+			set { eMidLinePlotStyle = value; }
 		}
 		
 		[Display(Name="Delta Sensitivity", Order=4, GroupName="Delta")]
