@@ -18,8 +18,8 @@ public class SmaTests
 	static double Average(int bar, int period) => Enumerable.Range(0, bar + 1).Skip(bar + 1 - period).Average(b => Price(3 * b + 2));
 
 	[Theory]
-	[InlineData(false)]	// J6: the running sum
-	[InlineData(true)]	// J7: bars that remove their last bar
+	[InlineData(false)]	// the running sum
+	[InlineData(true)]	// bars that remove their last bar
 	public void AveragesTheClosesOfTheChart(bool isRemoveLastBarSupported)
 	{
 		var chart = new Chart();
@@ -32,7 +32,7 @@ public class SmaTests
 			Assert.Equal(Average(bar, 3), sma.Value.GetValueAt(bar), 9);
 	}
 
-	// J8: the factory's SMA averages the series it is given.
+	// The factory's SMA averages the series it is given.
 	[Fact]
 	public void HostedAveragesItsInput()
 	{

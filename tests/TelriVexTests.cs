@@ -35,7 +35,7 @@ public class TelriVexTests
 
 	static double Average(int bar) => Deltas().Take(bar + 1).TakeLast(3).Sum() / Math.Min(bar + 1, 3);
 
-	[Fact]	// J1
+	[Fact]
 	public void LicenceIsRefusedAndNoBarComputed()
 	{
 		var output = new StringWriter();
@@ -49,7 +49,7 @@ public class TelriVexTests
 		Assert.Empty(telriVex.Values);
 	}
 
-	[Fact]	// J2
+	[Fact]
 	public void PlotsTheSmaOfDeltaBrushedByItsDirection()
 	{
 		var telriVex = new TelriVex { DeltaSensitivity = 3 };
@@ -61,7 +61,7 @@ public class TelriVexTests
 		}
 	}
 
-	[Fact]	// J3
+	[Fact]
 	public void ShadesTheBackgroundByDeltaAgainstItsLine()
 	{
 		var telriVex = new TelriVex { DeltaSensitivity = 3 };
@@ -79,7 +79,7 @@ public class TelriVexTests
 		Assert.All(Enumerable.Range(0, 11), bar => Assert.Null(plain.BackBrushes.GetValueAt(bar)));
 	}
 
-	// J4: buys of 5 until 18:01, then sells of 1: the high of 55 is drawn again at 18:01:00, where the extremes go
+	// Buys of 5 until 18:01, then sells of 1: the high of 55 is drawn again at 18:01:00, where the extremes go
 	// back to 0, and the low replaces itself down to -12.
 	[Fact]
 	public void DrawsSessionDeltaExtremesUnderFixedTags()
@@ -94,7 +94,7 @@ public class TelriVexTests
 		Assert.Equal(start.AddMinutes(7).ToString(), telriVex.DrawObjects["LowTime"].Text);
 	}
 
-	[Fact]	// J5
+	[Fact]
 	public void ClampsSettingsAndSerializesColours()
 	{
 		var telriVex = new TelriVex { MidLineWidth = 0, DeltaSensitivity = -5, BackgroundOpacity = 0.5 };
